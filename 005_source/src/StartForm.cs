@@ -28,7 +28,7 @@ namespace IxtaTo
 		{
 			if (comboURL.Text.ToUpper().Trim().StartsWith("BF-NET://"))
 			{
-				URL = comboURL.Text.ToUpper().Trim();
+				URL = comboURL.Text.Trim();
 				Close();
 			}
 			else

@@ -26,7 +26,7 @@ namespace IxtaTo.Extension
             {
                 RegistryKey rk = Registry.LocalMachine;
                 rk = rk.OpenSubKey("Software\\Electronic Arts\\EA Games\\Battlefield 2");
-                filename = rk.GetValue("InstallDir").ToString() + @"\BF2.exe";
+                filename = rk.GetValue("InstallDir").ToString() + Path.DirectorySeparatorChar + "BF2.exe";
                 installDir = rk.GetValue("InstallDir").ToString();
                 rk.Close();
             }
@@ -64,7 +64,7 @@ namespace IxtaTo.Extension
 			string mods="";
 			if(!mod.Equals(""))
 			{
-				if(!Directory.Exists(installDir+@"\mods\"+mod))
+				if(!Directory.Exists(Path.Combine(Path.Combine(installDir,"mods"),mod)))
 				{
 					throw new Exception("Die Modifikation '"+mod+"' ist nicht installiert");
 				}

@@ -46,7 +46,7 @@ namespace IxtaTo.Extension
 				registryKey = Registry.LocalMachine;
 				registryKey = registryKey.OpenSubKey(@"Software\Electronic Arts\EA Games\Battlefield 2142");
 				
-				battlefieldExecutablePath = registryKey.GetValue("InstallDir") + @"\BF2142.exe";
+				battlefieldExecutablePath = registryKey.GetValue("InstallDir") + Path.DirectorySeparatorChar.ToString() + "BF2142.exe";
 				battlefieldPath = registryKey.GetValue("InstallDir").ToString();
 				registryKey.Close();
 			}
@@ -82,7 +82,7 @@ namespace IxtaTo.Extension
 			string modArgument = "";
 			if (!mod.Equals(""))
 			{
-				if(!Directory.Exists(battlefieldPath + @"\mods\" + mod))
+				if(!Directory.Exists(Path.Combine(Path.Combine(battlefieldPath, "mods"), mod)))
 					throw new Exception("Die Modifikation '" + mod + "' ist nicht installiert");
 				modArgument = @"+modPath mods/" + mod;
 			}

@@ -8,11 +8,11 @@ namespace IxtaTo.Common
 		public static String AppPath()
 		{
 			string myPath = Assembly.GetExecutingAssembly().Location; 
-			return myPath.Substring(0, myPath.LastIndexOf("\\")+1 ); 
+			return myPath.Substring(0, myPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar)+1 ); 
 		}
 		public static String GetDataDirectory()
 		{
-			String path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + @"\BattleNetwork\";
+			String path = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "BattleNetwork") + System.IO.Path.DirectorySeparatorChar;
 
 			if(!System.IO.Directory.Exists(path))
 			{

@@ -25,7 +25,7 @@ namespace IxtaTo.Log
         private Logging()
         {
             string loco = Assembly.GetExecutingAssembly().Location;
-            string adresse = loco.Substring(0, loco.LastIndexOf('\\') + 1) + "IxtaTowork.log.txt";
+            string adresse = loco.Substring(0, loco.LastIndexOf(Path.DirectorySeparatorChar) + 1) + "IxtaTowork.log.txt";
             try
             {
                 writer = new StreamWriter(File.Open(

@@ -138,7 +138,7 @@ namespace IxtaTo {
 								}
 							}
 							
-						}catch(Exception e) {
+						}catch(Exception e) when (!e.Message.Equals("Bye...")) {
 							Logging.Instance().Write("Fehler in Query", e);
 						}
 
