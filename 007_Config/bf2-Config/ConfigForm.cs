@@ -54,9 +54,7 @@ namespace IxtaTo.Config {
 				Configuration configuration = new Configuration();
 				configuration.AccountName = this.textName.Text.Trim();
 				configuration.AccountPassword = this.textPassword.Text.Trim();
-				if(this.textSoldier.Visible) {
-					configuration.SoldierName = this.textSoldier.Text.Trim();
-				}
+				configuration.SoldierName = this.textSoldier.Text.Trim();
 				Configuration.Save(configuration, this.fileName);
 			} catch(Exception ex) {
 				Logging.Instance().Write("Fehler (Zugangsdaten speichern)", ex);

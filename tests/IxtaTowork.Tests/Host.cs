@@ -48,6 +48,35 @@ namespace IxtaTo.Tests
 			return text;
 		}
 
+		/// <summary>What the program writes to its log while the action runs</summary>
+		public static string LogOf(Action action)
+		{
+			int before = Log().Length;
+			action();
+			return Log().Substring(before);
+		}
+
+		/// <summary>Starts the program as its users do: IxtaTowork.exe [argument]</summary>
+		public static void Start(params string[] commandLine)
+		{
+			typeof(StartForm).Assembly.GetType("IxtaTo.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { commandLine });
+		}
+
+		/// <summary>The folder and the arguments that the stand-in game was last started with</summary>
+		public static string[] Recorded(string game)
+		{
+			string record = game + ".record";
+			for (int i = 0; i < 100 && !File.Exists(record); i++)
+				System.Threading.Thread.Sleep(50);
+			System.Threading.Thread.Sleep(100);
+			string[] lines = File.ReadAllLines(record);
+			File.Delete(record);
+			string[] arguments = new string[lines.Length - 1];
+			for (int i = 1; i < lines.Length; i++)
+				arguments[i - 1] = lines[i].Substring("arg: ".Length);
+			return new string[] { lines[0].Substring("cwd: ".Length), string.Join(" ", arguments) };
+		}
+
 		public static T Field<T>(object owner, string name)
 		{
 			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).GetValue(owner);
@@ -85,7 +114,8 @@ namespace IxtaTo.Tests
 					seen.Add(message == null ? form.Name : "MessageBox: " + message.GetValue(form));
 					if (answer != null && message == null)
 						answer(form);
-					form.Close();
+					if (!form.IsDisposed && form.DialogResult == DialogResult.None)
+						form.Close();
 				}
 			};
 			timer.Start();
