@@ -39,7 +39,7 @@ namespace IxtaTo.Tests
 		/// <summary>What the program has written to IxtaTowork.log.txt so far</summary>
 		public static string Log()
 		{
-			StreamWriter writer = (StreamWriter)typeof(Logging).GetField("writer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Logging.Instance());
+			StreamWriter writer = Field<StreamWriter>(Logging.Instance(), "writer");
 			writer.Flush();
 			long end = writer.BaseStream.Position;
 			writer.BaseStream.Position = 0;
