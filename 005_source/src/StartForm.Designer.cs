@@ -74,7 +74,6 @@ namespace IxtaTo
 			// 
 			// btnOK
 			// 
-			this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnOK.Location = new System.Drawing.Point(112, 230);
 			this.btnOK.Name = "btnOK";
 			this.btnOK.Size = new System.Drawing.Size(107, 26);

@@ -29,7 +29,7 @@ namespace IxtaTo
 			if (comboURL.Text.ToUpper().Trim().StartsWith("BF-NET://"))
 			{
 				URL = comboURL.Text.Trim();
-				Close();
+				DialogResult = DialogResult.OK;
 			}
 			else
 			{

@@ -28,7 +28,7 @@ namespace IxtaTo.Tests
 			history.AddURL("bf-net://bf2/127.0.0.1:16567@1/Earlier");
 			URLStorage.Save(history, Functions.GetDataDirectory() + "History.bin");
 			object[] listed = null;
-			bool keptOpen = false;
+			bool closing = false, keptOpen = false;
 
 			List<string> seen = null;
 			string log = Host.LogOf(() => seen = Host.Answering(() => Host.Start(), form => {
@@ -36,9 +36,10 @@ namespace IxtaTo.Tests
 					return;
 				ComboBox combo = Host.Field<ComboBox>(form, "comboURL");
 				listed = combo.Items.Cast<object>().ToArray();
+				form.FormClosing += delegate { closing = true; };
 				combo.Text = "http://127.0.0.1/";
 				Host.Click(form, "btnOK");
-				keptOpen = form.Visible && form.DialogResult == DialogResult.None;
+				keptOpen = !closing && form.DialogResult == DialogResult.None;
 				combo.Text = " bf-net://bf2/127.0.0.1:16567@1/Some_Name ";
 				Host.Click(form, "btnOK");
 			}));
