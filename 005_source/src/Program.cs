@@ -129,9 +129,9 @@ namespace IxtaTo
 						ip = ip.Substring(0, ip.IndexOf(";"));
 					}
 					String[] ipg = ip.Split(':');
-					if (ipg.Length == 2)
+					if (ipg.Length < 3)
 					{
-						commandLine[0] = "bf-net://bf2/" + ipg[0] + ":" + ipg[1];
+						commandLine[0] = "bf-net://bf2/" + ip;
 					}
 					else
 					{

@@ -27,7 +27,7 @@ namespace IxtaTo.Tests
 			foreach (string protocol in Protocols)
 			{
 				Assert.Equal("", Registry.ClassesRoot.OpenSubKey(protocol).GetValue("URL Protocol"));
-				Assert.Equal(exe + " %1", Registry.ClassesRoot.OpenSubKey(protocol + @"\shell\open\command").GetValue(null));
+				Assert.Equal("\"" + exe + "\" \"%1\"", Registry.ClassesRoot.OpenSubKey(protocol + @"\shell\open\command").GetValue(null));
 			}
 			Assert.Equal(Functions.AppPath() + "bf2-Config.exe,0", Registry.ClassesRoot.OpenSubKey(@"bf2\DefaultIcon").GetValue(null));
 
@@ -58,6 +58,12 @@ namespace IxtaTo.Tests
 			Assert.Contains("URL beschädigt", log);
 			Assert.DoesNotContain("URL: bf-net", log);
 			Assert.Empty(seen);
+		}
+
+		[Fact]
+		public void QbfstartLinkWithoutPortGetsTheJoinDialogsAddressMessage()
+		{
+			Assert.Equal(new[] { "MessageBox: Der angegebene URL (Server Adresse) ist fehlerhaft:\nbf2/127.0.0.1" }, Host.Answering(() => Host.Start("qbfstart://127.0.0.1;3600")));
 		}
 
 		[Fact]

@@ -206,7 +206,7 @@ namespace IxtaTo {
 				rkeySubLevel.SetValue(null, strIcon + ",0");
 
 				rkeySubLevel = rkeyTopLevel.CreateSubKey(@"shell\open\command");
-				rkeySubLevel.SetValue(null, strPath + " %1");
+				rkeySubLevel.SetValue(null, "\"" + strPath + "\" \"%1\"");
 
 				if(!this.isURL) {
 					rkeyTopLevel = Registry.ClassesRoot.CreateSubKey(@"." + strExtension);
