@@ -47,12 +47,12 @@ namespace IxtaTo {
 		private bool IsLoadable(string file) {
 			try {
 				Assembly assembly = Assembly.LoadFile(file);
-				GameExtension GE = (GameExtension)assembly.CreateInstance("IxtaTo.Extension.Starter");
+				GameExtension extension = (GameExtension)assembly.CreateInstance("IxtaTo.Extension.Starter");
 
-				if(GE == null) {
+				if(extension == null) {
 					return false;
 				}
-				GE = null;
+				extension = null;
 				return true;
 			}catch {
 				return false;

@@ -159,21 +159,21 @@ namespace IxtaTo
 						}
 						else
 						{
-							String[] city = ip2[0].Split('@');
-							if (city.Length != 2)
+							String[] modHost = ip2[0].Split('@');
+							if (modHost.Length != 2)
 							{
 								Logging.Instance().Write("URL beschädigt (3)");
 								commandLine[0] = "";
 							}
 							else
 							{
-								if (city[0].ToUpper().Equals("BF2"))
+								if (modHost[0].ToUpper().Equals("BF2"))
 								{
-									commandLine[0] = "bf-net://bf2/" + city[1] + ":" + ip2[1] + "@" + temp[1];
+									commandLine[0] = "bf-net://bf2/" + modHost[1] + ":" + ip2[1] + "@" + temp[1];
 								}
 								else
 								{
-									commandLine[0] = "bf-net://bf2:" + city[0] + "/" + city[1] + ":" + ip2[1] + "@" + temp[1];
+									commandLine[0] = "bf-net://bf2:" + modHost[0] + "/" + modHost[1] + ":" + ip2[1] + "@" + temp[1];
 								}
 							}
 						}

@@ -24,12 +24,12 @@ namespace IxtaTo.Log
         /// </summary>
         private Logging()
         {
-            string loco = Assembly.GetExecutingAssembly().Location;
-            string adresse = loco.Substring(0, loco.LastIndexOf(Path.DirectorySeparatorChar) + 1) + "IxtaTowork.log.txt";
+            string location = Assembly.GetExecutingAssembly().Location;
+            string fileName = location.Substring(0, location.LastIndexOf(Path.DirectorySeparatorChar) + 1) + "IxtaTowork.log.txt";
             try
             {
                 writer = new StreamWriter(File.Open(
-                                               adresse, FileMode.Create,
+                                               fileName, FileMode.Create,
                                                FileAccess.ReadWrite, FileShare.None));
                 writer.WriteLine("IxtaTowork Log - " + Assembly.GetExecutingAssembly().GetName().Version.ToString());
             }

@@ -126,10 +126,10 @@ namespace IxtaTo.Query
 
 		private byte[] Challenge(byte[] key)
 		{
-			int ivar;
+			int challenge;
 			byte[] val = new byte[4];
-			ivar = Convert.ToInt32(Encoding.Default.GetString(key).Trim());
-			String str = Convert.ToString(ivar, 16).ToUpper();
+			challenge = Convert.ToInt32(Encoding.Default.GetString(key).Trim());
+			String str = Convert.ToString(challenge, 16).ToUpper();
 			while (str.Length < 8)
 				str = "0" + str;
 			val[0] = Byte.Parse(Convert.ToInt32(str.Substring(0, 2), 16).ToString());
