@@ -42,9 +42,7 @@ namespace IxtaTo.Extension
 			
 			try
 			{
-				RegistryKey registryKey;
-				registryKey = Registry.LocalMachine;
-				registryKey = registryKey.OpenSubKey(@"Software\Electronic Arts\EA Games\Battlefield 2142");
+				RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(@"Software\Electronic Arts\EA Games\Battlefield 2142");
 				
 				battlefieldExecutablePath = registryKey.GetValue("InstallDir") + Path.DirectorySeparatorChar.ToString() + "BF2142.exe";
 				battlefieldPath = registryKey.GetValue("InstallDir").ToString();

@@ -52,7 +52,6 @@ namespace IxtaTo {
 				if(extension == null) {
 					return false;
 				}
-				extension = null;
 				return true;
 			}catch {
 				return false;

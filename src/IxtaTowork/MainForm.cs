@@ -209,9 +209,7 @@ namespace IxtaTo {
 
 			/* Versuche, die Informationen zu sichern */
 			try {
-				URLStorage history;
-
-				history = URLStorage.Load(Functions.GetDataDirectory() + "History.bin");
+				URLStorage history = URLStorage.Load(Functions.GetDataDirectory() + "History.bin");
 				history.AddURL("bf-net://" + this.bf_url);
 				URLStorage.Save(history, Functions.GetDataDirectory() + "History.bin");
 				URLStorage.SaveText(history, Functions.GetDataDirectory() + "History.txt");
@@ -257,9 +255,7 @@ namespace IxtaTo {
 		private void labelServer_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e) {
 			try {
 				/* Versuche, Info-Datei zu öffenen */
-				string info;
-
-				info = File.ReadAllText(Functions.AppPath() + "GameInfo.config");
+				string info = File.ReadAllText(Functions.AppPath() + "GameInfo.config");
 				info = info.Replace("%IP%", this.ip.ToString());
 				info = info.Replace("%PORT%", this.port.ToString());
 				info = info.Replace("%QUERYPORT%", this.queryPort.ToString());

@@ -49,7 +49,6 @@ namespace IxtaTo
 			{
 				comboURL.Text = form.URL;
 			}
-			form = null;
 		}
 
 		private void llConfig_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

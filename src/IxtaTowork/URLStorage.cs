@@ -62,9 +62,7 @@ namespace IxtaTo
 			{
 				fs = File.Open(fileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None);
 
-				URLStorage ret = (URLStorage)formatter.Deserialize(fs);
-
-				return ret;
+				return (URLStorage)formatter.Deserialize(fs);
 			}
 			catch
 			{

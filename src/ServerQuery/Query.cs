@@ -99,13 +99,11 @@ namespace IxtaTo.Query
 			IPEndPoint ip = null;
 			byte[] back = null;
 			
-			ip = null;
 			this.client.Send(this.req_c, this.req_c.Length);
 			back = this.client.Receive(ref ip);
 			byte[] key = new byte[back.Length - 5];
 			Array.Copy(back, 5, key, 0, back.Length - 5);
-			byte[] val;
-			val = this.Challenge(key);
+			byte[] val = this.Challenge(key);
 			this.req_d[7] = val[0];
 			this.req_d[8] = val[1];
 			this.req_d[9] = val[2];
@@ -126,9 +124,8 @@ namespace IxtaTo.Query
 
 		private byte[] Challenge(byte[] key)
 		{
-			int challenge;
 			byte[] val = new byte[4];
-			challenge = Convert.ToInt32(Encoding.Default.GetString(key).Trim());
+			int challenge = Convert.ToInt32(Encoding.Default.GetString(key).Trim());
 			String str = Convert.ToString(challenge, 16).ToUpper();
 			while (str.Length < 8)
 				str = "0" + str;

@@ -24,8 +24,7 @@ namespace IxtaTo.Extension
             // open the registry and get the install dir
             try
             {
-                RegistryKey rk = Registry.LocalMachine;
-                rk = rk.OpenSubKey("Software\\Electronic Arts\\EA Games\\Battlefield 2");
+                RegistryKey rk = Registry.LocalMachine.OpenSubKey("Software\\Electronic Arts\\EA Games\\Battlefield 2");
                 filename = rk.GetValue("InstallDir").ToString() + Path.DirectorySeparatorChar + "BF2.exe";
                 installDir = rk.GetValue("InstallDir").ToString();
                 rk.Close();
