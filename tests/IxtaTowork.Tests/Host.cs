@@ -28,7 +28,7 @@ namespace IxtaTo.Tests
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
 			Directory.CreateDirectory(Games);
 			Process.Start(new ProcessStartInfo(Path.Combine(Stubs, "install-games"), "\"" + Games + "\"") { UseShellExecute = false }).WaitForExit();
-			// the first start's manifest is the job of its own test
+			// the first start's manifest has a test of its own
 			File.WriteAllText(typeof(StartForm).Assembly.Location + ".manifest", "");
 		}
 

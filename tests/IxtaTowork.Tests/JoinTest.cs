@@ -9,7 +9,7 @@ using Xunit;
 namespace IxtaTo.Tests
 {
 	/// <summary>
-	/// The join dialog (MainForm, QueryManager with Query.config, the module's Starter): jobs 7, 8 and 9,
+	/// The join dialog (MainForm, QueryManager with Query.config, the module's Starter),
 	/// with the game server stand-in answering the query
 	/// </summary>
 	public class JoinTest : IDisposable

@@ -8,7 +8,7 @@ using Xunit;
 namespace IxtaTo.Tests
 {
 	/// <summary>
-	/// The program's start (Program, FileExtension, Vista.Manifest, Logging): jobs 1, 6 and 10
+	/// The program's start (Program, FileExtension, Vista.Manifest, Logging)
 	/// </summary>
 	public class ProgramTest
 	{

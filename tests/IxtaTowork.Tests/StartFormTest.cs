@@ -12,7 +12,7 @@ using Xunit;
 namespace IxtaTo.Tests
 {
 	/// <summary>
-	/// The start dialog (StartForm, URLStorage, LinkForm): jobs 2, 3 and 4
+	/// The start dialog (StartForm, URLStorage, LinkForm)
 	/// </summary>
 	public class StartFormTest
 	{

@@ -11,7 +11,7 @@ namespace IxtaTo.Tests
 {
 	/// <summary>
 	/// The game modules' Starters with the stand-in games installed, and the configuration programs
-	/// that store what they read: jobs 5 and 8
+	/// that store what they read
 	/// </summary>
 	public class StarterTest
 	{
